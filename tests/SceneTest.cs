@@ -1,0 +1,36 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The tests share one engine, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Base of every test: an empty engine, the scripts' statics as they were at start, no saves
+/// (kept in a file of the tests' own) and a fixed random seed.
+/// </summary>
+public abstract class SceneTest
+{
+    static readonly List<KeyValuePair<FieldInfo, object>> statics;
+
+    static SceneTest()
+    {
+        Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId + ".txt"));
+        statics = typeof(Mission).Assembly.GetTypes()
+            .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            .Where(f => !f.IsLiteral && !f.IsInitOnly && !f.DeclaringType.IsGenericTypeDefinition)
+            .Select(f => new KeyValuePair<FieldInfo, object>(f, f.GetValue(null))).ToList();
+    }
+
+    protected SceneTest()
+    {
+        Engine.Reset();
+        foreach (KeyValuePair<FieldInfo, object> s in statics) s.Key.SetValue(null, s.Value);
+        PlayerPrefs.DeleteAll();
+        UnityEngine.Random.seed = 1;
+    }
+}
