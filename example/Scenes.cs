@@ -11,8 +11,8 @@ public static class Scenes
         new GameObject("UIGrid", typeof(UIGrid));
         LevelSelectMgr select = new GameObject("StageSelect").AddComponent<LevelSelectMgr>();
         select._stagePanel = Host.Panels("StagePanel", 5);
-        // A stage's panel stays off until the stage is unlocked.
-        foreach (GameObject panel in select._stagePanel) panel.SetActive(false);
+        // Stage 1 is always open; the others' panels stay off until the stage is unlocked.
+        for (int i = 1; i < 5; i++) select._stagePanel[i].SetActive(false);
         select._stageDescription = Host.Panels("StageDescription", 5);
         return Host.Wire(select);
     }

@@ -369,14 +369,13 @@ public class ItemShopMgr : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Confirm button of the buy popup. The purchase attempt runs before the popup closes.
-	/// NotEnoughPanel turns the overlay back on afterwards, so on a failed purchase the overlay
-	/// ends up switched off by BlankPopupClose.
+	/// Confirm button of the buy popup. The popup closes before the purchase attempt, so on a
+	/// failed purchase NotEnoughPanel's overlay stays on until OnClickCancel.
 	/// </summary>
 	void BlankPopupOK()
 	{
-		OnBuy();
 		BlankPopupClose();
+		OnBuy();
 	}
 
 	void BlankPopupClose()

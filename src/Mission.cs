@@ -383,7 +383,7 @@ public class Mission : MonoBehaviour {
         if (LevelSelectMgr.selectStage == 4)
         {
             // Remote Mine
-            missionObjectNameLabel.text = s_key;
+            missionObjectNameLabel.text = s_map;
             currentMissionLabel.text = currentRemoteMine.ToString();
             maxMissionLabel.text = maxRemoteMine.ToString();
 
@@ -686,14 +686,13 @@ public class Mission : MonoBehaviour {
 
         if (LevelSelectMgr.selectStage == 4 || LevelSelectMgr.selectStage == 5)
         {
-            // Any time of 40 or more gives A, so the 75 branch is never taken; below 40 always
-            // gives C.
-            if (timeLeft >= 40) // 40
+            // 75 or more seconds left gives A, 40 or more B, and anything less C.
+            if (timeLeft >= 75) // 75
             {
                 grade = GRADE.A;
                 missionGrade = 1;
             }
-            else if (timeLeft >= 75) // 75
+            else if (timeLeft >= 40) // 40
             {
                 grade = GRADE.B;
                 missionGrade = 2;
@@ -712,19 +711,19 @@ public class Mission : MonoBehaviour {
         }
         else
         {
-            // HP 80 or more gives A and 50 or less gives B; the 30 branch is never reached, and HP
-            // from 51 to 79 leaves the grade at D with no stars.
+            // HP 80 or more gives A, 50 or more B, 30 or more C; below 30 the grade stays D, with
+            // no stars.
             if (sky.skyHP >= 80)
             {
                 grade = GRADE.A;
                 missionGrade = 1;
             }
-            else if (sky.skyHP <= 50)
+            else if (sky.skyHP >= 50)
             {
                 grade = GRADE.B;
                 missionGrade = 2;
             }
-            else if (sky.skyHP <= 30)
+            else if (sky.skyHP >= 30)
             {
                 grade = GRADE.C;
                 missionGrade = 3;

@@ -5,15 +5,15 @@ public class Sound : MonoBehaviour {
 	private static Sound instance;
 	private AudioSource audio;
 		
-	private AudioClip _audioClip;
+	public AudioClip _audioClip;
 	
 	/// <summary>
-	/// Lazily loads the "Sound" resource and returns its Sound component.
+	/// Lazily makes a copy of the "Sound" resource and returns the copy's Sound component.
 	/// </summary>
 	public static Sound Instance{
 		get{
 			if(instance == null){
-				GameObject obj = (GameObject)Resources.Load("Sound");
+				GameObject obj = (GameObject)Instantiate(Resources.Load("Sound"));
 				instance = obj.GetComponent<Sound>();
 			}
 			return instance;

@@ -19,15 +19,13 @@ public class StaminaScript : MonoBehaviour {
     public void UseStamina()
     {
         currentStamina--;
-        // The fill uses a quarter per point, so it matches only a maximum of 4. Three points give
-        // a fill of 0.75.
-        _uiSprite.fillAmount = currentStamina * 0.25f;
-        // The fill is set before the clamp, so a call at zero stamina can briefly show a negative
-        // fill.
         if(currentStamina <= 0)
         {
             currentStamina = 0;
         }
+        // The fill uses a quarter per point, so it matches only a maximum of 4. Three points give
+        // a fill of 0.75.
+        _uiSprite.fillAmount = currentStamina * 0.25f;
     }
 
 }

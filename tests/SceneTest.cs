@@ -33,4 +33,14 @@ public abstract class SceneTest
         PlayerPrefs.DeleteAll();
         UnityEngine.Random.seed = 1;
     }
+
+    protected const float FrameTime = 1f / 30f;
+
+    /// <summary>Registers empty scenes under these names, so that loading them can be seen.</summary>
+    protected static void Levels(params string[] names)
+    {
+        foreach (string name in names) Engine.Scenes[name] = () => { };
+    }
+
+    protected static void Tick() { Engine.Frame(FrameTime); }
 }
