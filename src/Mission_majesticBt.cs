@@ -34,9 +34,7 @@ public class Mission_majesticBt : MonoBehaviour {
         if (createOne < 2)
         {
             GameObject butterIns = Instantiate(_majesticButter) as GameObject;
-            // Random.Range with ints excludes the top value, so i is 0..4 and "respawnButterPos6"
-            // is never chosen.
-            int i = Random.Range(0, 5);
+            int i = Random.Range(0, 6);
             if (i == 0)
             {
                 butterIns.transform.position = GameObject.Find("respawnButterPos1").transform.position;

@@ -70,13 +70,6 @@ public class LevelSelectMgrTest : SceneTest
 
 public class VideoPlayerTest : SceneTest
 {
-    static Texture2D[] Frames(int count)
-    {
-        Texture2D[] frames = Enumerable.Range(0, count).Select(i => new Texture2D(4, 4)).ToArray();
-        for (int i = 0; i < count; i++) Engine.Resources["IntroVideo/frame" + i] = frames[i];
-        return frames;
-    }
-
     [Fact]
     public void ShowsTheFramesInTurnWithItsSoundThenLoadsTheLoadingScene()
     {

@@ -43,4 +43,18 @@ public abstract class SceneTest
     }
 
     protected static void Tick() { Engine.Frame(FrameTime); }
+
+    /// <summary>Blank video frames in the resources the example's video scene plays.</summary>
+    protected static Texture2D[] Frames(int count)
+    {
+        Texture2D[] frames = Enumerable.Range(0, count).Select(i => new Texture2D(4, 4)).ToArray();
+        for (int i = 0; i < count; i++) Engine.Resources["IntroVideo/frame" + i] = frames[i];
+        return frames;
+    }
+
+    /// <summary>Something that is not the player, with a collider to enter triggers.</summary>
+    protected static Collider Stranger() { return new GameObject("Stranger", typeof(CapsuleCollider)).GetComponent<Collider>(); }
+
+    /// <summary>The copies Instantiate has made of the named object.</summary>
+    protected static GameObject[] Clones(string name) { return Engine.Objects.Where(o => o.name == name + "(Clone)").ToArray(); }
 }
