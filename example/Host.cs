@@ -43,6 +43,7 @@ public static class Host
         if (t != typeof(Transform)) return null;
         Transform child = new GameObject(name).transform;
         child.parent = owner.transform;
+        child.localPosition = Vector3.zero;
         return child;
     }
 
