@@ -62,8 +62,9 @@ public class SurvivalEnemy : MonoBehaviour {
 		enemyNav = GetComponent<NavMeshAgent>() ;
 		enemyCollider = GetComponent<CapsuleCollider>() ; 
 		respawnEnemyMgr = GameObject.Find("__RespawnEnemy").GetComponent<reSpawnEnemyMgr>() ;
-		// Reads the manager's elapsed time at spawn time, which EnemyUpgrade compares against.
+		// Reads the manager's elapsed time at spawn time; EnemyUpgrade toughens the enemy by it.
 		survivTimeLeft = GameObject.Find("__RespawnEnemy").GetComponent <reSpawnEnemyMgr>().startTime ;		
+		EnemyUpgrade() ;
 		animation["idle"].layer 	= 1 ;
 		animation["walk"].layer 	= 2 ;
 		animation["walk"].speed	 	= walkAniSpeed ;
