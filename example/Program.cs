@@ -23,8 +23,10 @@ public static class Program
         Console.WriteLine("coins: " + select.myButter.text);
         string[] unlocked = Enumerable.Range(0, 5).Where(i => select._stagePanel[i].activeSelf).Select(i => "stage " + (i + 1)).ToArray();
         Console.WriteLine("unlocked: " + (unlocked.Length > 0 ? string.Join(", ", unlocked) : "none"));
-        Console.WriteLine("click: OnClickStage1, OnClickStart (selected stage " + Click(select, "OnClickStage1") + ")");
-        Click(select, "OnClickStart");
+        select.SendMessage("OnClickStage1");
+        Console.WriteLine("click OnClickStage1: selected stage " + LevelSelectMgr.selectStage);
+        Console.WriteLine("click OnClickStart");
+        select.SendMessage("OnClickStart");
 
         Texture shown = null;
         RunUntil("2_loadingScene", () =>
@@ -51,12 +53,6 @@ public static class Program
             Console.WriteLine("== scene " + name + " loads at " + Time.time.ToString("0.00") + " s");
             build();
         };
-    }
-
-    static int Click(Component button, string handler)
-    {
-        button.SendMessage(handler);
-        return LevelSelectMgr.selectStage;
     }
 
     static void RunUntil(string level, Action everyFrame)

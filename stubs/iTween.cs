@@ -15,7 +15,7 @@ public class iTween : MonoBehaviour
     enum Kind { ColorTo, ColorFrom, MoveBy, PunchScale }
 
     Kind kind;
-    float time = 1f, delay, elapsed, done;
+    float time = 1f, delay, elapsed, applied;
     bool begun;
     Hashtable args;
     Color fromColor, toColor;
@@ -79,13 +79,13 @@ public class iTween : MonoBehaviour
                 renderer.material.color = Color.Lerp(fromColor, toColor, t);
                 break;
             case Kind.MoveBy:
-                transform.Translate(amount * (t - done));
+                transform.Translate(amount * (t - applied));
                 break;
             case Kind.PunchScale:
                 transform.localScale = scale + amount * ((float)Math.Sin(t * Math.PI * 4) * (1f - t));
                 break;
         }
-        done = t;
+        applied = t;
         if (t >= 1f) Destroy(this);
     }
 }

@@ -27,12 +27,12 @@ public abstract class UITweener : MonoBehaviour
     void Update()
     {
         elapsed += Time.deltaTime;
-        float factor = duration > 0f ? Mathf01(elapsed / duration) : 1f;
+        float factor = duration > 0f ? Clamp01(elapsed / duration) : 1f;
         Sample(factor);
         if (factor >= 1f) enabled = false;
     }
 
-    static float Mathf01(float f) { return f < 0f ? 0f : f > 1f ? 1f : f; }
+    static float Clamp01(float f) { return f < 0f ? 0f : f > 1f ? 1f : f; }
 
     protected abstract void Sample(float factor);
 }

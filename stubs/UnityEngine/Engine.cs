@@ -74,7 +74,11 @@ namespace UnityEngine
         /// <summary>Empties the scene, the scenes, the resources and the coroutines; time goes back to 0, time scale to 1.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in scene) go.destroyed = true;
+            foreach (GameObject go in scene)
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
+            }
             scene.Clear();
             routines.Clear();
             doomed.Clear();
@@ -134,7 +138,7 @@ namespace UnityEngine
 
         internal static void ActivationChanged(GameObject go)
         {
-            foreach (GameObject g in go.GetComponentsInChildrenAll())
+            foreach (GameObject g in go.Subtree())
             {
                 if (g.isAsset) continue;
                 foreach (Component c in g.components.ToArray())
@@ -145,11 +149,11 @@ namespace UnityEngine
             }
         }
 
-        static IEnumerable<GameObject> GetComponentsInChildrenAll(this GameObject go)
+        static IEnumerable<GameObject> Subtree(this GameObject go)
         {
             yield return go;
             foreach (Transform child in go.transform.children.ToArray())
-                foreach (GameObject g in child.gameObject.GetComponentsInChildrenAll()) yield return g;
+                foreach (GameObject g in child.gameObject.Subtree()) yield return g;
         }
 
         static MethodInfo Method(Type type, string name)
@@ -268,7 +272,7 @@ namespace UnityEngine
             copy.transform.rotation = rotation ?? source.transform.rotation;
             foreach (KeyValuePair<Object, Object> pair in map)
                 if (pair.Key is Component) CopyFields(pair.Key, pair.Value, map);
-            foreach (GameObject g in copy.GetComponentsInChildrenAll())
+            foreach (GameObject g in copy.Subtree())
                 if (g.activeInHierarchy)
                     foreach (Component c in g.components.ToArray()) Awake(c);
             return component != null ? map[component] : copy;
