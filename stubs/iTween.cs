@@ -8,9 +8,9 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-    public enum EaseType { linear, easeInOutBounce }
+    public enum EaseType { easeInOutBounce }
 
-    public enum LoopType { none, loop, pingPong }
+    public enum LoopType { pingPong }
 
     enum Kind { ColorTo, ColorFrom, MoveBy, PunchScale }
 
