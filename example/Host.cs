@@ -63,13 +63,18 @@ public static class Host
 
     public static GameObject[] Prefabs(params string[] names) { return names.Select(n => Prefab(n)).ToArray(); }
 
-    /// <summary>An enemy as its prefab is built: its script with an Animation, AudioSource, NavMeshAgent and CapsuleCollider.</summary>
-    public static T Enemy<T>(string name, Vector3 position) where T : Component
+    /// <summary>What an enemy's prefab holds beside its script.</summary>
+    public static readonly Type[] EnemyParts = { typeof(Animation), typeof(AudioSource), typeof(NavMeshAgent), typeof(CapsuleCollider) };
+
+    /// <summary>An enemy as its prefab is built: its script with the EnemyParts, wired.</summary>
+    public static Component Enemy(Type script, string name, Vector3 position)
     {
-        T enemy = Add<T>(name, typeof(Animation), typeof(AudioSource), typeof(NavMeshAgent), typeof(CapsuleCollider));
+        Component enemy = Wire(new GameObject(name, EnemyParts).AddComponent(script));
         enemy.transform.position = position;
         return enemy;
     }
+
+    public static T Enemy<T>(string name, Vector3 position) where T : Component { return (T)Enemy(typeof(T), name, position); }
 
     /// <summary>"SKY3", the player: tagged Player, with SkyState (and its blood panel), an AudioSource, a NavMeshAgent and a collider.</summary>
     public static SkyState Sky(Vector3 position)

@@ -14,9 +14,7 @@ public abstract class EnemyTest : SceneTest
     {
         sky = Sky(Vector3.zero);
         mission = Mission(stage);
-        Component enemy = new GameObject(type.Name, typeof(Animation), typeof(AudioSource), typeof(NavMeshAgent), typeof(CapsuleCollider)).AddComponent(type);
-        enemy.transform.position = new Vector3(0f, 0f, distance);
-        return Wire(enemy);
+        return Enemy(type, type.Name, new Vector3(0f, 0f, distance));
     }
 
     protected T Spawn<T>(float distance, int stage = 2) where T : Component { return (T)Spawn(typeof(T), distance, stage); }

@@ -15,9 +15,9 @@ public class SurvivalTest : EnemyTest
         sky = Sky(Vector3.zero);
         survival = new GameObject("__Mission").AddComponent<SurvivalMission>();
         new GameObject("Label(Wave)", typeof(UILabel));
-        walker = Prefab("Walker", typeof(Animation), typeof(AudioSource), typeof(NavMeshAgent), typeof(CapsuleCollider), typeof(SurvivalEnemy));
-        Wire(walker.GetComponent<SurvivalEnemy>());
-        gunner = Prefab("Gunner", typeof(Animation), typeof(AudioSource), typeof(NavMeshAgent), typeof(CapsuleCollider));
+        walker = Prefab("Walker", EnemyParts);
+        Wire(walker.AddComponent<SurvivalEnemy>());
+        gunner = Prefab("Gunner", EnemyParts);
         SurvivalGunEnemy gun = gunner.AddComponent<SurvivalGunEnemy>();
         gun.attackDistance = 6f;
         gun.enemyBullet = Shot();
