@@ -379,4 +379,29 @@ public class BossEnemyTest : EnemyTest
         AssertDies(other, other.animation);
         Assert.Equal(0, wave.currentRespawnNum);
     }
+
+    [Fact]
+    public void RespawnMobMgrFillsItsSpawnPointsWithMobsEvery10s_AKilledOneIsReplaced()
+    {
+        sky = Sky(Vector3.zero);
+        mission = Mission(4);
+        RespawnMobMgr wave = Add<RespawnMobMgr>("__BossWaveMobs");
+        Vector3[] spots = { new Vector3(1f, 0f, 0f), new Vector3(-1f, 0f, 0f), new Vector3(0f, 0f, 1f), new Vector3(0f, 0f, -1f) };
+        for (int i = 0; i < 4; i++) wave.spawnPoint[i].position = spots[i];
+        wave._mob = Prefab("Mob", EnemyParts);
+        Wire(wave._mob.AddComponent<BossMobs>()).enemyHp = 30;
+        Engine.Run(9.9f);
+        Assert.Empty(Clones("Mob"));
+        Engine.Run(0.3f);
+        Assert.Single(Clones("Mob"));
+        Engine.Run(40f);
+        GameObject[] mobs = Clones("Mob");
+        Assert.Equal(3, mobs.Length);
+        Assert.All(mobs, mob => Assert.Contains(mob.transform.position, spots));
+        Shoot(mobs[0].GetComponent<BossMobs>(), 3);
+        Assert.Equal(2, wave.currentRespawnNum);
+        Engine.Run(10f);
+        Assert.Equal(3, Clones("Mob").Length);
+        Assert.Equal(3, wave.currentRespawnNum);
+    }
 }

@@ -264,6 +264,29 @@ public class StageHazardTest : SceneTest
     }
 
     [Fact]
+    public void TntRespawnMgrMakesACrateEvery10sAtItsPlace_OneAtMost_SoABurstCrateStandsAgain()
+    {
+        TntRespawnMgr tnt = Add<TntRespawnMgr>("__MakeTnt");
+        tnt.transform.position = new Vector3(2f, 0f, 3f);
+        tnt._tnt = Prefab("Crate", typeof(Renderer));
+        Wire(tnt._tnt.AddComponent<ExplosionBox>());
+        PlayerBulletScript.bulletDamage = 100;
+        Engine.Run(10.1f);
+        ExplosionBox crate = Assert.Single(Clones("Crate")).GetComponent<ExplosionBox>();
+        Assert.Equal(tnt.transform.position, crate.transform.position);
+        Engine.Run(10f);
+        Assert.Single(Clones("Crate"));
+        GameObject bullet = Tagged("playerBullet");
+        for (int i = 0; i < 3; i++) Hit(crate, bullet);
+        Tick();
+        Assert.Empty(Clones("Crate"));
+        Engine.Run(10f);
+        Assert.Equal(tnt.transform.position, Assert.Single(Clones("Crate")).transform.position);
+        Engine.Run(20f);
+        Assert.Single(Clones("Crate"));
+    }
+
+    [Fact]
     public void DropCubeTakesARandomTypeAndFallsOnceBulletsWearItDown()
     {
         DropCube cube = Add<DropCube>("Cube", typeof(Renderer), typeof(Rigidbody));
