@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Boss enemy that is hurt by player bullets; killing it counts one boss kill, turns off the sphere
-/// damage zone and the boss-time mobs, and drops an item.
+/// Boss enemy that patrols its two way points, closes in on the player within 10 units and strikes
+/// within 1.2 units; it is hurt by player bullets, and killing it counts one boss kill, turns off
+/// the sphere damage zone and the boss-time mobs, and drops an item.
 /// </summary>
 public class PsyEnemy : MonoBehaviour {
 
@@ -64,7 +65,19 @@ public class PsyEnemy : MonoBehaviour {
 	
 	void Update () 
 	{
-		if(isLive == false)	// 죽으면 //
+		if(isLive && Time.timeScale == 1f)
+		{
+			if(isSearch)
+			{
+				WayPointMove();
+				Search();
+			}
+			else
+			{
+				Attack();
+			}
+		}
+		else if(isLive == false)	// 죽으면 //
 		{
 			enemyNav.enabled = false;
 			enemyCollider.enabled = false;

@@ -215,14 +215,42 @@ public class StoryEnemyTest : EnemyTest
     }
 
     [Fact]
-    public void PsyEnemyDancesInPlaceAndItsDeathTurnsTheSphereAndBossMobsOff()
+    public void PsyEnemyPatrolsOutOfRangeThenClosesInAndStrikesEveryMaxDelayFrames()
+    {
+        PsyEnemy psy = Spawn<PsyEnemy>(20f, stage: 4);
+        new GameObject("psy3", typeof(Animation));
+        new GameObject("PsySphere");
+        psy.wayPoint0.transform.position = new Vector3(0f, 0f, 22f);
+        psy.wayPoint1.transform.position = new Vector3(0f, 0f, 18f);
+        psy.enemyDamage = 9;
+        float farthest = 20f, nearest = 20f;
+        for (int i = 0; i < 600; i++)
+        {
+            Tick();
+            farthest = Math.Max(farthest, psy.transform.position.z);
+            nearest = Math.Min(nearest, psy.transform.position.z);
+        }
+        Assert.InRange(farthest, 21.5f, 22f);
+        Assert.InRange(nearest, 18f, 18.5f);
+        Assert.Equal(100, sky.skyHP);
+        sky.transform.position = psy.transform.position + new Vector3(0f, 0f, -8f);
+        for (int i = 0; i < 150 && sky.skyHP == 100; i++) Tick();
+        Assert.Equal(91, sky.skyHP);
+        Assert.InRange(Vector3.Distance(sky.transform.position, psy.transform.position), 1.1f, 1.2f);
+        Engine.Run(69 * FrameTime);
+        Assert.Equal(91, sky.skyHP);
+        Tick();
+        Assert.Equal(82, sky.skyHP);
+    }
+
+    [Fact]
+    public void PsyEnemyDiesToBulletsAndItsDeathTurnsTheSphereAndBossMobsOff()
     {
         PsyEnemy psy = Spawn<PsyEnemy>(3f, stage: 4);
         Animation clips = new GameObject("psy3", typeof(Animation)).GetComponent<Animation>();
         GameObject sphere = new GameObject("PsySphere");
         psy.bossTimeMobs.SetActive(false);
-        Engine.Run(1f);
-        Assert.Equal(new Vector3(0f, 0f, 3f), psy.transform.position);
+        Tick();
         Shoot(psy, 1);
         Assert.True(psy.bossTimeMobs.activeSelf);
         SeedRoll(10, 99);

@@ -354,15 +354,10 @@ public class StageHazardTest : SceneTest
     [InlineData(5)]
     public void ThePlayerInTheBossPortalPlaysTheBossVideoWhichHidesAndEndsTheAnimation(int stage)
     {
-        Levels("2_loadingScene", "1_stageSelectScene");
-        LevelSelectMgr.selectStage = stage;
         SkyState sky = Sky(Vector3.zero);
         Texture2D[] frames = Frames(2);
-        VideoPlayer video = Scenes.Video();
-        video.gameObject.SetActive(false);
-        PortalMgr portal = Add<PortalMgr>("Portal_boss");
-        portal._bossVideo = video.gameObject;
-        Tick();
+        PortalMgr portal = BossPortal(stage);
+        VideoPlayer video = portal._bossVideo.GetComponent<VideoPlayer>();
         Enter(portal, Stranger());
         Assert.False(PortalMgr.isBossAniPlay || video.gameObject.activeSelf);
         Enter(portal, sky);
@@ -373,5 +368,30 @@ public class StageHazardTest : SceneTest
         Assert.False(video.gameObject.activeSelf);
         Assert.False(PortalMgr.isBossAniPlay);
         Assert.Equal("", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void ASecondEntryIntoTheBossPortalAfterTheVideoStartsNothing()
+    {
+        SkyState sky = Sky(Vector3.zero);
+        Frames(2);
+        PortalMgr portal = BossPortal(3);
+        Enter(portal, sky);
+        Engine.Run(4.3f);
+        Enter(portal, sky);
+        Assert.False(PortalMgr.isBossAniPlay || portal._bossVideo.activeSelf);
+    }
+
+    /// <summary>The stage's "Portal_boss" with its boss video hidden, as the stage starts.</summary>
+    static PortalMgr BossPortal(int stage)
+    {
+        Levels("2_loadingScene", "1_stageSelectScene");
+        LevelSelectMgr.selectStage = stage;
+        VideoPlayer video = Scenes.Video();
+        video.gameObject.SetActive(false);
+        PortalMgr portal = Add<PortalMgr>("Portal_boss");
+        portal._bossVideo = video.gameObject;
+        Tick();
+        return portal;
     }
 }
