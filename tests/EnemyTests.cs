@@ -219,7 +219,6 @@ public class StoryEnemyTest : EnemyTest
     {
         PsyEnemy psy = Spawn<PsyEnemy>(20f, stage: 4);
         new GameObject("psy3", typeof(Animation));
-        new GameObject("PsySphere");
         psy.wayPoint0.transform.position = new Vector3(0f, 0f, 22f);
         psy.wayPoint1.transform.position = new Vector3(0f, 0f, 18f);
         psy.enemyDamage = 9;
@@ -411,8 +410,8 @@ public class BossEnemyTest : EnemyTest
     [Fact]
     public void RespawnMobMgrFillsItsSpawnPointsWithMobsEvery10s_AKilledOneIsReplaced()
     {
-        sky = Sky(Vector3.zero);
-        mission = Mission(4);
+        Sky(Vector3.zero);
+        Mission(4);
         RespawnMobMgr wave = Add<RespawnMobMgr>("__BossWaveMobs");
         Vector3[] spots = { new Vector3(1f, 0f, 0f), new Vector3(-1f, 0f, 0f), new Vector3(0f, 0f, 1f), new Vector3(0f, 0f, -1f) };
         for (int i = 0; i < 4; i++) wave.spawnPoint[i].position = spots[i];
