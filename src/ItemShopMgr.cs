@@ -386,7 +386,7 @@ public class ItemShopMgr : MonoBehaviour {
 
 	/// <summary>
 	/// Ownership is checked first. A gun counts as owned when its stored "BuyItemNumber&lt;i&gt;"
-	/// value equals i, and an owned gun is never charged again.
+	/// value equals i (an unset one reads -1), and an owned gun is never charged again.
 	/// </summary>
 	void OnBuy()
 	{
@@ -394,7 +394,7 @@ public class ItemShopMgr : MonoBehaviour {
 		{
 			if (_selectItem == _gunState[i])
 			{
-				if (EncryptedPlayerPrefs.GetInt("BuyItemNumber" + i) == (i))
+				if (EncryptedPlayerPrefs.GetInt("BuyItemNumber" + i, -1) == (i))
 				{
 					// Skipping while the notice is visible keeps two fade coroutines from
 					// overlapping on the same object.
@@ -620,7 +620,7 @@ public class ItemShopMgr : MonoBehaviour {
 	{
 		// Gives the panel a bouncing punch on y when the balance is too low. The overlay is then
 		// switched on, which blocks other clicks until OnClickCancel.
-		iTween.PunchScale(_notEnoughPanel, iTween.Hash("time", 0.5, "y", 1, iTween.EaseType.easeInOutBounce, iTween.LoopType.pingPong));
+		iTween.PunchScale(_notEnoughPanel, iTween.Hash("time", 0.5, "y", 1, "easetype", iTween.EaseType.easeInOutBounce, "looptype", iTween.LoopType.pingPong));
 		NGUITools.SetActive(_notEnoughPanel, true);
 
 		if (MenuMgr.isEffectSound)

@@ -6,8 +6,8 @@ public static class EncryptedPlayerPrefs
 {
     public static string[] keys;
 
-    /// <summary>The saved value, 0 when unset.</summary>
-    public static int GetInt(string key) { return PlayerPrefs.GetInt(key, 0); }
+    /// <summary>The saved value, defaultValue (0 when not given) when unset.</summary>
+    public static int GetInt(string key, int defaultValue = 0) { return PlayerPrefs.GetInt(key, defaultValue); }
 
     public static void SetInt(string key, int value) { PlayerPrefs.SetInt(key, value); }
 }

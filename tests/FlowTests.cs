@@ -286,7 +286,11 @@ public class ItemShopMgrTest : SceneTest
     [Fact]
     public void AnOwnedGunIsNotChargedAndTooFewCoinsShowTheNotEnoughPanelUntilCancel()
     {
-        ItemShopMgr shop = Shop(100);
+        ItemShopMgr shop = Shop(150);
+        shop.SendMessage("OnClickBuy");
+        shop.SendMessage("BlankPopupOK");
+        Assert.False(shop._alreadyPurchase.activeSelf);
+        Assert.Equal(0, EncryptedPlayerPrefs.GetInt("BuyItemNumber0", -1));
         shop.SendMessage("OnClickBuy");
         shop.SendMessage("BlankPopupOK");
         Assert.True(shop._alreadyPurchase.activeSelf);
