@@ -29,10 +29,13 @@ public class MessageScript : MonoBehaviour {
 
     void OnGUI()
     {
-        // OnGUI writes the text and color every GUI event, overriding anything else written to the
-        // shared label while this object lives.
-        centerTextLabel.text = chapterTwoBossStart;
-        centerTextLabel.color = Color.red;
+        // Once the player has entered, OnGUI writes the text and color every GUI event, overriding
+        // anything else written to the shared label until this object goes.
+        if (count > 0)
+        {
+            centerTextLabel.text = chapterTwoBossStart;
+            centerTextLabel.color = Color.red;
+        }
     }
 
     void OnTriggerEnter(Collider col)

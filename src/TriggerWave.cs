@@ -57,8 +57,8 @@ public class TriggerWave : MonoBehaviour {
 		{
 			Destroy(_bossPortal);
 			// Mission time stays stopped during the intro and resumes only when the line starts
-			// moving, 14 s later.
-			mission.isTimeStop = true;
+			// moving, 14 s later; an entry after that leaves it running.
+			mission.isTimeStop = !isDeadLineMove;
 
 			skyNav.enabled = true;
 			
@@ -66,8 +66,8 @@ public class TriggerWave : MonoBehaviour {
 				bgAudioSource.clip = _bossRoomSound;
 				bgAudioSource.Play();
 			}
-			// Entering again replays the music and re-stops time, but the counter keeps the
-			// sequence from starting twice.
+			// Entering again replays the music, but the counter keeps the sequence from starting
+			// twice.
 			triggerEnter++;
 			if(triggerEnter == 1){
 				StartCoroutine(CloseAndStart());
