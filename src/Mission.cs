@@ -13,7 +13,7 @@ public class Mission : MonoBehaviour {
     }
     private const string LEVEL_KEY = "LEVEL_KEY";
     /// <summary>
-    /// Stays D until MissionClear sets it; Update only acts on A, B and C.
+    /// Stays D until MissionClear sets it; Update acts on A, B and C once, then sets it back to D.
     /// </summary>
     private GRADE grade = GRADE.D;
 
@@ -203,8 +203,7 @@ public class Mission : MonoBehaviour {
         ChapterFiveClear();
 
         
-        // Runs every frame after grading, so a new grade coroutine starts each frame; each one
-        // restarts the panel and star tweens and ignores isMissionClear.
+        // Starts the grade's panel and star animation once after grading.
         switch (grade)
         {
             case GRADE.A:
@@ -220,6 +219,7 @@ public class Mission : MonoBehaviour {
             default:
                 break;
         }
+        grade = GRADE.D;
 
 
 	}
@@ -711,8 +711,7 @@ public class Mission : MonoBehaviour {
         }
         else
         {
-            // HP 80 or more gives A, 50 or more B, 30 or more C; below 30 the grade stays D, with
-            // no stars.
+            // HP 80 or more gives A, 50 or more B, and anything less C.
             if (sky.skyHP >= 80)
             {
                 grade = GRADE.A;
@@ -723,7 +722,7 @@ public class Mission : MonoBehaviour {
                 grade = GRADE.B;
                 missionGrade = 2;
             }
-            else if (sky.skyHP >= 30)
+            else
             {
                 grade = GRADE.C;
                 missionGrade = 3;

@@ -174,13 +174,14 @@ public class MissionTest : SceneTest
         Assert.Equal(3, EncryptedPlayerPrefs.GetInt("CurrentStage3"));
         Assert.True(Mission.isEndAniPlay);
         Assert.Equal(new[] { true, true, false }, mission._star.Select(s => s.activeSelf));
+        Assert.False(mission._gameClearPanel.GetComponent<TweenPosition>().enabled);
     }
 
     [Theory]
     [InlineData(1, 80, 3)]
     [InlineData(3, 50, 2)]
     [InlineData(2, 30, 1)]
-    [InlineData(1, 29, 0)]
+    [InlineData(1, 29, 1)]
     [InlineData(4, 75, 3)]
     [InlineData(5, 40, 2)]
     [InlineData(4, 39, 1)]
