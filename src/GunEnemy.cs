@@ -229,7 +229,7 @@ public class GunEnemy : MonoBehaviour
 		animation.Stop("walk");
 		animation.CrossFade("attack");
 		yield return new WaitForSeconds(0.5f);
-		Fire();
+		if(isLive) Fire();
 
 	}
 	

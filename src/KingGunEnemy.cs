@@ -141,7 +141,7 @@ public class KingGunEnemy : MonoBehaviour {
 		animation.CrossFade("attack");
 		// Half-second wait lets the attack animation wind up before the bullet is spawned.
 		yield return new WaitForSeconds (0.5f);
-		Fire ();
+		if(isLive) Fire ();
 
 	}
 ///////////////////////////////	Fire

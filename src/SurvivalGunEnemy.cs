@@ -110,7 +110,7 @@ public class SurvivalGunEnemy : MonoBehaviour {
 		animation.CrossFade("attack");
 		// Lets the attack clip wind up before the bullet leaves.
 		yield return new WaitForSeconds(0.5f);
-		Fire() ;
+		if(isLive) Fire() ;
 		
 	} //IEnumerator    
 	

@@ -132,7 +132,7 @@ public class TargetGunEnemy : MonoBehaviour {
 		animation.Stop("walk");
 		animation.CrossFade("attack");
 		yield return new WaitForSeconds(0.5f);
-		Fire();
+		if(isLive) Fire();
 	}
 	
 	void Fire()

@@ -143,11 +143,13 @@ public class SurvivalTest : EnemyTest
         Assert.InRange(gun.transform.position.z, 5.8f, 6f);
         Assert.InRange(shot.velocity.z, -30f, -29f);
         Assert.Equal(gun.launcherPoint.position, shot.transform.position);
+        while (gun.currentDelay < gun.maxDelay) Tick();
         SeedRoll(0, 9);
         Shoot(gun, 1);
         Assert.Equal(new[] { 1, 1 }, new[] { waves.currentEnemy, waves.totalKill });
         AssertDrop("_dropItem3", 0.9f, gun);
         AssertDies(gun, gun.animation);
+        Assert.Single(Clones("Shot"));
     }
 
     [Fact]
