@@ -8,6 +8,7 @@ public class ExplosionBox : MonoBehaviour {
     public GameObject _explosionParticle;
     TntRespawnMgr tntSpawn;
     public int hp = 300;
+    bool isDead;
 
     void Start()
     {
@@ -25,8 +26,8 @@ public class ExplosionBox : MonoBehaviour {
         }
 
         // Checked on any collision, so a crate already at 0 or below bursts on its next contact of
-        // any kind.
-        if (hp <= 0)
+        // any kind, once.
+        if (hp <= 0 && !isDead)
         {
             Dead();
         }
@@ -34,6 +35,7 @@ public class ExplosionBox : MonoBehaviour {
 
     void Dead()
     {
+        isDead = true;
         GameObject expl = Instantiate(_explosionParticle, transform.position, Quaternion.identity) as GameObject;
         // Sets the count to 0 rather than decrementing it.
         tntSpawn.currentRespawnNum = 0;

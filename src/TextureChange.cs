@@ -21,7 +21,8 @@ public class TextureChange : MonoBehaviour {
 	}
 	
 	void OnDestroy() {
-		// Clears the texture when the object goes away.
+		// Clears the texture and frees the material copy when the object goes away.
 		mat.mainTexture = null ;
+		Destroy(mat) ;
 	}
 }
