@@ -21,7 +21,7 @@ public class FanBossRoomEnemy : MonoBehaviour {
     public GameObject[] _dropItem;
 
     private enum MOBGRADE {A, B, C }
-    MOBGRADE mobGragd;
+    MOBGRADE mobGrade;
 
     public UISprite _uiHPSprite;
 
@@ -38,12 +38,12 @@ public class FanBossRoomEnemy : MonoBehaviour {
 
         // Range(0, 3) yields 0, 1 or 2, one grade each. A: 390 HP, 80 damage, red tint. B: 330 HP,
         // 60 damage, green tint. C: 200 HP, 40 damage, no tint.
-        int pert = Random.Range(0, 3);
-        if (pert == 0) { mobGragd = MOBGRADE.A; }
-        if (pert == 1) { mobGragd = MOBGRADE.B; }
-        if (pert == 2) { mobGragd = MOBGRADE.C; }
+        int rand = Random.Range(0, 3);
+        if (rand == 0) { mobGrade = MOBGRADE.A; }
+        if (rand == 1) { mobGrade = MOBGRADE.B; }
+        if (rand == 2) { mobGrade = MOBGRADE.C; }
 
-        switch (mobGragd)
+        switch (mobGrade)
         {
             case MOBGRADE.A: 
                   iTween.ColorTo(this.gameObject, iTween.Hash("r", 5, "time", 0.05f));                
@@ -110,8 +110,8 @@ public class FanBossRoomEnemy : MonoBehaviour {
 
         if(collision.transform.tag == "Player")
         {
-            SkyState SkyState = GameObject.Find("SKY3").GetComponent<SkyState>();
-            SkyState.DamageCalulate(enemyDamage);
+            SkyState skyState = GameObject.Find("SKY3").GetComponent<SkyState>();
+            skyState.DamageCalulate(enemyDamage);
             // Contact damage is dealt once, then the mob is removed.
             Destroy(this.gameObject);        
         }

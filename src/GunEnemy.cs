@@ -166,13 +166,13 @@ public class GunEnemy : MonoBehaviour
 			if(soundType == 1)
 			{
 				// Values 1 to 9 pick _shouting[0..8]; with fewer clips, a high roll plays nothing.
-				int shootingCount = Random.Range(1, 10);
+				int randomNum = Random.Range(1, 10);
 				
 				if(MenuMgr.isEffectSound)
 				{
 					for(int i=0; i<_shouting.Length; i++)
 					{
-						if(shootingCount == i + 1)
+						if(randomNum == i + 1)
 						{
 							audio.PlayOneShot(_shouting[i]);
 						}

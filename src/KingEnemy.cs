@@ -202,13 +202,13 @@ public class KingEnemy : MonoBehaviour {
 		if(shoutingCount == 1)
 		{
 			// Range(1, 5) gives 1 to 4, picking _shouting[0..3].
-			int shootingCount = Random.Range(1, 5);
+			int randomNum = Random.Range(1, 5);
 			
 			if(MenuMgr.isEffectSound)
 			{
 				for(int i=0; i<_shouting.Length; i++)
 				{
-					if(shootingCount == i + 1)
+					if(randomNum == i + 1)
 					{
 						audio.PlayOneShot(_shouting[i]);
 					}

@@ -97,8 +97,8 @@ public class SquidBossMobs : MonoBehaviour {
 			currentDelay --;
 			if(currentDelay <= 0)
 			{
-				int Random_ = Random.Range(0,2);
-				if(Random_ == 0){
+				int random = Random.Range(0,2);
+				if(random == 0){
 					squidAni.CrossFade("attack");	
 				}else{
 					squidAni.CrossFade("attack2");	

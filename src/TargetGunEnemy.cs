@@ -91,8 +91,8 @@ public class TargetGunEnemy : MonoBehaviour {
 			{
 				// Range(1,3) yields 1 or 2, so there is a 50% chance; randNode 1..9 then plays a
 				// clip only if the array has that many entries.
-				int randSousting = Random.Range(1,3);
-				if(randSousting == 1)
+				int randShouting = Random.Range(1,3);
+				if(randShouting == 1)
 				{
 					int randNode = Random.Range(1,10);
 					if(MenuMgr.isEffectSound){

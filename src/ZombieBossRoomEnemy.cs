@@ -12,7 +12,7 @@ public class ZombieBossRoomEnemy : MonoBehaviour {
 		C
 	};
 	
-	private MOBGRADE mobGragd;
+	private MOBGRADE mobGrade;
 	
 	public float moveSpeed = 2f;
 	public float rotationSpeed = 3f;
@@ -46,19 +46,19 @@ public class ZombieBossRoomEnemy : MonoBehaviour {
 		int rand = Random.Range(0, 3);
 		if(rand == 0)
 		{
-			mobGragd = MOBGRADE.A;
+			mobGrade = MOBGRADE.A;
 		}
 		
 		if(rand == 1)
 		{
-			mobGragd = MOBGRADE.B;
+			mobGrade = MOBGRADE.B;
 		}
 		
 		if(rand == 2)
 		{
-			mobGragd = MOBGRADE.C;
+			mobGrade = MOBGRADE.C;
 		}
-		switch(mobGragd)
+		switch(mobGrade)
 		{
 			case ZombieBossRoomEnemy.MOBGRADE.A:
 				iTween.ColorTo(gameObject, iTween.Hash("r", 5,"time", 0.05));

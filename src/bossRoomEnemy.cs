@@ -26,7 +26,7 @@ public class bossRoomEnemy : MonoBehaviour {
 	public UISprite _uiHPSprite;
 
 
-	bossRoomEnemy.MOBGRADE mobGragd;
+	bossRoomEnemy.MOBGRADE mobGrade;
 
 	CapsuleCollider enemyCollider;
 
@@ -41,16 +41,16 @@ public class bossRoomEnemy : MonoBehaviour {
 		int _ran = Random.Range(0,3);
 
 		if(_ran==0){
-			mobGragd = MOBGRADE.A;
+			mobGrade = MOBGRADE.A;
 		}
 		if(_ran==1){
-			mobGragd = MOBGRADE.B;
+			mobGrade = MOBGRADE.B;
 		}
 		if(_ran==2){
-			mobGragd = MOBGRADE.C;
+			mobGrade = MOBGRADE.C;
 		}
 
-		switch(mobGragd){
+		switch(mobGrade){
 		case MOBGRADE.A:
 			// Colour tint marks the grade: A reddish, B greenish, C unchanged.
 			iTween.ColorTo(gameObject, iTween.Hash("r", 5, "time", 0.05));

@@ -44,7 +44,7 @@ public class reSpawnEnemyMgr : MonoBehaviour {
 	
 	private bool isWaveComplate = false ;
 	
-	private SurvivalMission isSurvivalStart ;
+	private SurvivalMission survivalMission ;
 	
 	private SurvivalMission missionTime ;
 	
@@ -59,7 +59,7 @@ public class reSpawnEnemyMgr : MonoBehaviour {
          	"KEY_PLACEHOLDER_5" };			
 		
 		waveCount = GameObject.Find("Label(Wave)").GetComponent<UILabel>();
-		isSurvivalStart = GameObject.Find("__Mission").GetComponent<SurvivalMission>() ;
+		survivalMission = GameObject.Find("__Mission").GetComponent<SurvivalMission>() ;
 		missionTime = GameObject.Find("__Mission").GetComponent<SurvivalMission>() ;
 		
 		waveCount.enabled = false ;
@@ -69,7 +69,7 @@ public class reSpawnEnemyMgr : MonoBehaviour {
 
 	void Update () {			
 		// Nothing counts or spawns until the mission reports the wave has started.
-		if(!isSurvivalStart.isWaveStart) 
+		if(!survivalMission.isWaveStart) 
 			return;
 		
 		startTime += Time.deltaTime;
