@@ -36,7 +36,7 @@ public class ExplosionBox : MonoBehaviour {
     void Dead()
     {
         isDead = true;
-        GameObject expl = Instantiate(_explosionParticle, transform.position, Quaternion.identity) as GameObject;
+        Instantiate(_explosionParticle, transform.position, Quaternion.identity);
         // Sets the count to 0 rather than decrementing it.
         tntSpawn.currentRespawnNum = 0;
         Destroy(this.gameObject);

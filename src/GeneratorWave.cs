@@ -59,16 +59,16 @@ public class GeneratorWave : MonoBehaviour
 
         if (currentRespawnNum == 1)
         {
-            GameObject enemy = Instantiate(_enemy[0], spawnPoint[0].position, Quaternion.identity) as GameObject;
+            Instantiate(_enemy[0], spawnPoint[0].position, Quaternion.identity);
         }
         else if (currentRespawnNum == 2)
         {
-            GameObject enemy = Instantiate(_enemy[1], spawnPoint[1].position, Quaternion.identity) as GameObject;
+            Instantiate(_enemy[1], spawnPoint[1].position, Quaternion.identity);
 
         }
         else if (currentRespawnNum == 3)
         {
-            GameObject enemy = Instantiate(_enemy[2], spawnPoint[2].position, Quaternion.identity) as GameObject;
+            Instantiate(_enemy[2], spawnPoint[2].position, Quaternion.identity);
         }
 
         // The count is clamped at 3 and never reset, and triggerNum blocks re-entry, so the wave

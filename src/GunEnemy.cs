@@ -344,7 +344,7 @@ public class GunEnemy : MonoBehaviour
 		animation.Stop("attack");
 		animation.Stop("idle");
 		animation.CrossFade("dead");
-		UnityEngine.Object.Destroy(gameObject, 3.0f);
+		Destroy(gameObject, 3.0f);
 	}
 	
 	private IEnumerator DeadSound()

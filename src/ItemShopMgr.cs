@@ -613,7 +613,7 @@ public class ItemShopMgr : MonoBehaviour {
 		ParseObject userWeaponObj = new ParseObject("User");
 		userWeaponObj["FBid"] = FB.UserId;
 		userWeaponObj["weapon" + weaponNum] = weaponNum;
-		var saveTask = userWeaponObj.SaveAsync();
+		userWeaponObj.SaveAsync();
 	}
 
 	void NotEnoughPanel()

@@ -350,6 +350,6 @@ public class KingEnemy : MonoBehaviour {
 		animation.Stop("attack");
 		animation.Stop("idle");
 		animation.CrossFade("dead");
-		UnityEngine.Object.Destroy(gameObject, 3.0f);
+		Destroy(gameObject, 3.0f);
 	}
 }

@@ -51,7 +51,7 @@ public class MagRespawnMgr : MonoBehaviour {
 		// The upper bound is exclusive and starting at 1 skips the parent. With 4 child points,
 		// Length is 5 and index is 1-4.
 		int index = Random.Range(1, spawnPoint.Length);
-		GameObject obj = Instantiate(_dropMag, spawnPoint[index].position, Quaternion.identity) as GameObject;
+		Instantiate(_dropMag, spawnPoint[index].position, Quaternion.identity);
 
 		currentRespawnNum++;
 

@@ -66,7 +66,7 @@ public class MakeSquidEnemy : MonoBehaviour {
 			currentDelay -= 1;
 			if(currentDelay <= 0f) {
 				// Range(0, 2) on ints returns 0 or 1, an even pick between the two attack clips.
-				int random = UnityEngine.Random.Range(0, 2);
+				int random = Random.Range(0, 2);
 				if(random == 0){
 					squidAnimation.CrossFade("attack");
 				}

@@ -93,7 +93,7 @@ public class Mission : MonoBehaviour {
     public GameObject _gameClearPanel;
     public GameObject[] _star;
     public GameObject _clearPortal;
-    public UnityEngine.GameObject _portalView;
+    public GameObject _portalView;
     public bool isMissionClear;
     public bool isTimeStop;
 

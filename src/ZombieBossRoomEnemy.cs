@@ -60,18 +60,18 @@ public class ZombieBossRoomEnemy : MonoBehaviour {
 		}
 		switch(mobGrade)
 		{
-			case ZombieBossRoomEnemy.MOBGRADE.A:
+			case MOBGRADE.A:
 				iTween.ColorTo(gameObject, iTween.Hash("r", 5,"time", 0.05));
 				enemyHp = 475;
 				enemyDamage = 80;
 				break;
-			case ZombieBossRoomEnemy.MOBGRADE.B:
+			case MOBGRADE.B:
 				iTween.ColorTo(gameObject, iTween.Hash("g", 5,"time", 0.05));
 				enemyHp = 415;
 				enemyDamage = 60;
 				break;
 				
-			case ZombieBossRoomEnemy.MOBGRADE.C:
+			case MOBGRADE.C:
 				enemyHp = 285;
 				enemyDamage = 40;
 				break;

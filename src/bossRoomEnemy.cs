@@ -26,7 +26,7 @@ public class bossRoomEnemy : MonoBehaviour {
 	public UISprite _uiHPSprite;
 
 
-	bossRoomEnemy.MOBGRADE mobGrade;
+	MOBGRADE mobGrade;
 
 	CapsuleCollider enemyCollider;
 
